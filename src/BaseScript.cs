@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are ordinals from 0 in declaration order, so reordering changes any stored numbers.
+/// </summary>
+public enum ColType
+{
+    None,
+    Polygon,
+    Edge,
+}
+
+public enum DeviceType                                                          // 타겟 어플 기기 타입		
+{
+    phone,
+    pad,
+    pod,
+}
+
+public enum CalibrateState
+{
+    start,
+    count,
+    continues,
+    stop,
+    calibrateError
+}

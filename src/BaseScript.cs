@@ -25,3 +25,29 @@ public enum CalibrateState
     stop,
     calibrateError
 }
+
+public enum SensorNamer
+{
+    blueLightSensor1,
+    blueLightSensor2,
+}
+
+public enum ReceiveStatusType
+{
+    defaultStatus,
+    findingStatus,
+    connectedStatus,
+    calibrateStatus1,
+    calibrateStatus2,
+    runningStatus,
+    disconnectedStatus,
+    pausedStatus,
+}
+
+public enum HijackError
+{
+    connectionError,
+    equimentError,
+    batteryLow,
+    turnOffBluetooth,
+}

@@ -259,7 +259,7 @@ public class Control_Device : MonoBehaviour
 
 		switch (emCalibrateState) 
 		{
-		case CalibrateState.none:
+		case CalibrateState.start:
 			break;
 		case CalibrateState.count:
 			break;

@@ -130,7 +130,11 @@ public static class Scenes
 		version.gameObject.AddComponent<ShowVersion>().TXT_Version = version;
 		controlMain.OBJ_PopupSettingMenu = menu;
 
-		controlMain.OBJ_PopupChooseLanguage = Popup("Popup_ChooseLanguage", "choose_language");
+		GameObject language = Popup("Popup_ChooseLanguage", "choose_language");
+		language.AddComponent<ChooseLanguageUI>();
+		Label(language, "Button_EN", null).text = "English";
+		Label(language, "Button_DE", null).text = "Deutsch";
+		controlMain.OBJ_PopupChooseLanguage = language;
 	}
 
 	/// <summary>

@@ -45,8 +45,7 @@ namespace UnityEngine
 
 		protected object Read(string fieldName)
 		{
-			FieldInfo field = m_type.GetField(fieldName);
-			return (field != null) ? field.GetValue(m_object) : m_type.GetProperty(fieldName).GetValue(m_object);
+			return m_type.GetField(fieldName).GetValue(m_object);
 		}
 
 		protected static T Result<T>(object value)

@@ -263,4 +263,25 @@ public class JobTests
 		Assert.False(Active("Popup_SettingMenu"));
 		Assert.Contains("LightTransmission : Resume", Printed());
 	}
+
+	[Fact]
+	public void Job12_ChosenLanguageChangesTheTextsIsStoredForTheNextStartAndBackReturnsToTheMenu()
+	{
+		Run(CONNECT);
+		Run(MEASURE_30);
+		Run("Panel_Main OnClickedTopBurger", "Popup_SettingMenu OnClickedChooseLanguage", "wait 0.1");
+		Assert.Equal("Choose language", Text("Title"));
+		Run("Popup_ChooseLanguage OnClickedLanguage DE");
+		Assert.Equal("Sprache wählen", Text("Title"));
+		Assert.Equal("Lichtdurchlässigkeit", Text("Text_Title"));
+
+		Run("Panel_Main OnClickedTopBack");
+		Assert.True(Active("Popup_SettingMenu"));
+		Assert.Equal("Einstellungen", Text("Title"));
+
+		Language.SwitchLanguage(LanguageCode.EN);
+		Singleton_Settings.getInstance.OnDestroy();
+		Assert.NotNull(Singleton_Settings.getInstance);
+		Assert.Equal("Einstellungen", Language.Get("settings"));
+	}
 }

@@ -92,7 +92,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Each active object that shows a text or an image, with what it shows.
+	/// Each active object that shows a text, an image or an arc of the ring graph, with what it shows.
 	/// </summary>
 	private static void Show()
 	{
@@ -102,6 +102,7 @@ public static class Program
 			Text text = go.GetComponent<Text>();
 			TextMesh mesh = go.GetComponent<TextMesh>();
 			Image image = go.GetComponent<Image>();
+			Shaper2D arc = go.GetComponent<Shaper2D>();
 			RectTransform rt = (RectTransform)go.transform;
 			if (text)
 			{
@@ -116,6 +117,10 @@ public static class Program
 				Console.WriteLine("  " + go.name + ": [" + (image.sprite ? image.sprite.name : "") + "]"
 					+ (rt.size.x > 0f ? " at " + rt.offsetMin.x.ToString("F0") + ", " + rt.rect.width.ToString("F0") + " wide" : "")
 					+ (rt.eulerAngles.z != 0f ? " turned to " + rt.eulerAngles.z.ToString("F0") + "°" : ""));
+			}
+			if (arc)
+			{
+				Console.WriteLine("  " + go.name + ": arc " + arc.arcDegrees.ToString("F0") + "° " + arc.innerColor);
 			}
 		}
 	}

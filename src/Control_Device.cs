@@ -228,7 +228,7 @@ public class Control_Device : MonoBehaviour
 		float fValue = 0f;
 
 		// float.Parse throws on text that is not a number, and the value is then lost.
-		fValue = float.Parse(msg);
+		fValue = float.Parse(msg, System.Globalization.CultureInfo.InvariantCulture);
 
         // 전 측정치를 이용한 효과를 보입니다.
         if(m_controlMain)

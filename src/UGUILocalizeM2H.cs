@@ -30,7 +30,7 @@ public class UGUILocalizeM2H: MonoBehaviour
     public void Localize()
     {
         Text text = GetComponent<Text>();
-        Texture image = GetComponent<Texture>();
+        Image image = GetComponent<Image>();
 
         // A null or empty key gives an empty string without a lookup; the named sheet is used
         // whenever it is set.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -138,6 +139,13 @@ public class JobTests
 		Assert.False(AppControllerBinding.getStateDevicebyAct());
 		Run("Panel_Main blueLightValue 50", "Panel_Main blueLightValue 50", "wait 1");
 		Assert.True(AppControllerBinding.getStateDevicebyAct());
+
+		// The sensor's readings carry a decimal point, whatever the phone's language.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Run("Panel_Main blueLightValue 30.4", "Panel_Main blueLightValue 30.4", "wait 1");
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal("70%", Text("Text_Value"));
 	}
 
 	[Fact]

@@ -65,7 +65,6 @@ public class ViewArcGraph : MonoBehaviour
 
 		// Percent is converted to degrees: 25 gives 90 degrees.
 		float fSetValue = fInterValue * 3.6f;
-		float fEmptyValue = (100f - fInterValue) * 3.6f;
 
 		m_s2dArcGraph [nIndex].arcDegrees = fSetValue;
 		m_s2dArcGraph [nIndex].innerColor = GetColor (fInterValue);

@@ -37,7 +37,7 @@ public class ShaderColorBlinking : MonoBehaviour
 		COLOR_DefaultColor = m_targetRenderer.material.color;
 		m_bBlinkingStart = true;
 		
-		StartCoroutine(textBlinking());
+		StartCoroutine(shaderBlinking());
 	}
 	
 	public void stopBlingking()
@@ -54,7 +54,7 @@ public class ShaderColorBlinking : MonoBehaviour
 		m_targetRenderer.material.color = COLOR_DefaultColor;
 	}
 	
-	IEnumerator textBlinking()
+	IEnumerator shaderBlinking()
 	{
 		
 		float fPreviousTime = Time.time;
